@@ -184,6 +184,7 @@ public class PlayerScript : MonoBehaviour {
 				if(bestCombo > scoreManager.maxCombo) {
 					scoreManager.maxCombo = bestCombo;
 				}
+				scoreManager.attempts++;
 
 				GetComponent<Rigidbody2D>().velocity = Vector3.zero;
 				isDashing = false;

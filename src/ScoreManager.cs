@@ -128,6 +128,10 @@ public class ScoreManager : MonoBehaviour {
 		totalTime += Time.deltaTime;
 
 		// Creating certain asteroids according to the game score
+		// Spawning starts once the start pickup lifts graphicScore to 0.
+		if (graphicScore >= 0) {
+			asteroidSpawn.spawn = true;
+		}
 		if (graphicScore > 160) {
 			// These flags are only ever set here; game over clears them.
 			asteroidSpawn.allowBig = true;
