@@ -114,13 +114,14 @@ public static class Program
 		{
 			string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			float At(int i) => float.Parse(w[i], CultureInfo.InvariantCulture);
+			float Pixel(int i, int size) => At(i) >= 0 && At(i) <= size ? At(i) : throw new FormatException();
 			try
 			{
 				switch (w.Length > 0 ? w[0] : "")
 				{
 					case "": continue;
-					case "tap": Game.Tap(At(1), At(2)); break;
-					case "hold": Game.Hold(At(1), At(2), At(3)); break;
+					case "tap": Game.Tap(Pixel(1, Screen.width), Pixel(2, Screen.height)); break;
+					case "hold": Game.Hold(Pixel(1, Screen.width), Pixel(2, Screen.height), At(3)); break;
 					case "key" when w.Length == 2 && w[1] == "escape": Game.Key(); break;
 					case "wait": Game.Wait(At(1)); break;
 					case "look": Console.Write(Game.Look()); break;

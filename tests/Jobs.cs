@@ -259,6 +259,6 @@ public class Jobs : Play
 	[Fact]
 	public void Play_time_is_formatted_as_hours_minutes_seconds()
 	{
-		Assert.Equal("1:2:5", Score.timeFormat(3725.9f));
+		Assert.Equal("1:59:30", Score.timeFormat(7170.9f));
 	}
 }

@@ -123,7 +123,6 @@ namespace UnityEngine
 			layers[layer] = new AnimatorStateInfo { state = stateName, normalizedTime = normalizedTime };
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => layers.TryGetValue(layer, out AnimatorStateInfo s) ? s : default;
 		public void SetInteger(string name, int value) => integers[name] = value;
-		public int GetInteger(string name) => integers.TryGetValue(name, out int v) ? v : 0;
 
 		internal void Advance(float dt)
 		{
@@ -144,12 +143,12 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>Nothing is drawn, so playing has nothing to do.</summary>
 	public class ParticleSystem : Component
 	{
 		public float duration = 1;
 		public bool enableEmission = true;
-		public bool isPlaying { get; private set; }
-		public void Play() => isPlaying = true;
+		public void Play() { }
 	}
 
 	public class GUIStyleState
