@@ -112,12 +112,13 @@ namespace UnityEngine
 		{
 			foreach (Rigidbody2D body in Engine.Live<Rigidbody2D>()) body.Step(dt);
 			List<Collider2D> colliders = Engine.Live<Collider2D>().Where(c => c.enabled).ToList();
+			List<Rigidbody2D> bodies = colliders.Select(c => c.GetComponent<Rigidbody2D>()).ToList();
 			var now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
 					Collider2D a = colliders[i], b = colliders[j];
-					Rigidbody2D ra = a.GetComponent<Rigidbody2D>(), rb = b.GetComponent<Rigidbody2D>();
+					Rigidbody2D ra = bodies[i], rb = bodies[j];
 					if (ra == null && rb == null) continue;
 					Vector2 push = Push(a, b);
 					if (push.magnitude == 0) continue;

@@ -58,7 +58,7 @@ namespace UnityEngine
 			get
 			{
 				Camera cam = Camera.main;
-				if (!enabled || !gameObject.InScene || !gameObject.activeInHierarchy || cam == null) return false;
+				if (!enabled || !gameObject.Live || cam == null) return false;
 				Vector3 low = cam.WorldToViewportPoint(transform.position - transform.localScale / 2);
 				Vector3 high = cam.WorldToViewportPoint(transform.position + transform.localScale / 2);
 				return Math.Max(low.x, high.x) >= 0 && Math.Min(low.x, high.x) <= 1 && Math.Max(low.y, high.y) >= 0 && Math.Min(low.y, high.y) <= 1;
