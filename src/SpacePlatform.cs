@@ -13,9 +13,9 @@ public class SpacePlatform : MonoBehaviour {
 	
 	void Update () {
 		if (scoreManager.graphicScore > spawnHeight) {
-			// Above spawnHeight it follows the player's x at mirrored y plus offset: player y 2
-			// and offset -3 give -5.
-			transform.position = new Vector3(player.position.x,-player.position.y + offset,transform.position.z);
+			// Above spawnHeight it follows the player at offset meters: player y 2
+			// and offset -3 give -1.
+			transform.position = new Vector3(player.position.x,player.position.y + offset,transform.position.z);
 		} else {
 			// Parked at 40,40 otherwise.
 			transform.position = new Vector3(40,40,transform.position.z); // moved out of view

@@ -232,7 +232,7 @@ public class Jobs : Play
 		Transform platform = GameObject.Find("SpacePlatform").transform;
 		Assert.True(Score.graphicScore > 500);
 		Assert.Equal(player.position.x, platform.position.x);
-		Assert.Equal(-player.position.y - 5, platform.position.y, 3);
+		Assert.Equal(player.position.y - 5, platform.position.y, 3);
 	}
 
 	[Fact]
