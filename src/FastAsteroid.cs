@@ -24,16 +24,16 @@ public class FastAsteroid : MonoBehaviour {
 		
 		// Randomised within ±1 of the inspector value, so 2 gives a spacing between 1 and 3.
 		distance = Random.Range(distance-1,distance+1);
-		direction = (Vector3)GetComponent<Rigidbody2D>().velocity.normalized;
-		scale = (Vector3)gameObject.transform.localScale;
-		position = (Vector3)gameObject.transform.position;
+		direction = GetComponent<Rigidbody2D>().velocity.normalized;
+		scale = gameObject.transform.localScale;
+		position = gameObject.transform.position;
 		rotation = gameObject.transform.rotation;
-		velocity = (Vector3)GetComponent<Rigidbody2D>().velocity;
+		velocity = GetComponent<Rigidbody2D>().velocity;
 		angular = GetComponent<Rigidbody2D>().angularVelocity;
 
 		for(i = 0; i < 2; i++) {
 			instantiated = Instantiate(gameObject, position-direction*distance, rotation);
-			instPosition = (Vector3)instantiated.transform.position;
+			instPosition = instantiated.transform.position;
 			instantiated.transform.position = new Vector3(instPosition.x + Random.Range(-0.5f,0.5f), instPosition.y, instPosition.z);
 			instantiated.transform.parent = gameObject.transform.parent;
 			fa = instantiated.GetComponent<FastAsteroid>();

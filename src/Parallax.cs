@@ -24,8 +24,8 @@ public class Parallax : MonoBehaviour {
 	//Now we update the position of the layers based on the position of the player over the screen and the score.
 	void Update () {
 
-		position = (Vector2)player.transform.position;	//taking the player position as vector2
-		position = (Vector2)Camera.main.WorldToViewportPoint (position);			//getting the screen points in viewport and not World position
+		position = player.transform.position;	//taking the player position as vector2
+		position = Camera.main.WorldToViewportPoint (position);			//getting the screen points in viewport and not World position
 		// Maps viewport 0..1 to -1..1, so x 0.75 becomes 0.5.
 		position = new Vector2 ((position.x-0.5f)*2,(position.y-0.5f)*2);
 		score = scoreManager.graphicScore;

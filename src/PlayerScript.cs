@@ -57,7 +57,7 @@ public class PlayerScript : MonoBehaviour {
 	void Start () {
 		anim = GetComponentInChildren<Animator>();
 		transform.position = new Vector3(transform.position.x,transform.position.y,1.1f);
-		lastPlayerPosition = (Vector2)transform.position;
+		lastPlayerPosition = transform.position;
 		originalGravityScale = GetComponent<Rigidbody2D>().gravityScale;
 		GameObject TrailEffect = GameObject.Find ("TrailEffect");
 		trail = TrailEffect.GetComponent<ParticleSystem>(); 
@@ -84,7 +84,7 @@ public class PlayerScript : MonoBehaviour {
 				// Velocity cleared so the force below alone sets the dash speed.
 				GetComponent<Rigidbody2D>().velocity = new Vector2 (0.0f, 0.0f);
 				// traveledDistance is measured from this point.
-				lastPlayerPosition = (Vector2)transform.position;
+				lastPlayerPosition = transform.position;
 
 				direction = worldPoint - transform.position;
 				angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
