@@ -55,9 +55,7 @@ public class Asteroid : MonoBehaviour
 			}
 		}
 
-		Vector3 asteroidPosition = asteroid.transform.position;
-
-		if (asteroidPosition.y < 8)
+		if (asteroid.transform.position.y < 8)
 			particles.SetActive (true);
 
 		// Once the asteroid is on screen the warning arrow is removed and the looping sound

@@ -310,9 +310,8 @@ public class BackgroundGraphics : MonoBehaviour
 
 	BackgroundObject randomObj(BackgroundObject[] objs, BackgroundObject lastObj)
 	{
-		BackgroundObject toReturn = null;
 		int i = Random.Range(0, objs.Length);
-		toReturn = objs [i];
+		BackgroundObject toReturn = objs [i];
 		// Avoids repeating the previous pick by stepping to the next entry; a one-item array still
 		// repeats.
 		if(toReturn == lastObj)

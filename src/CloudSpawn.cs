@@ -20,17 +20,13 @@ public class CloudSpawn : MonoBehaviour
 		// Drifts horizontally and wraps at 15 local units to the other side.
 		transform.Translate (Vector3.right * Time.deltaTime * velocity * direction);
 
-		Vector3 position = transform.localPosition;
-
-		if (position.x * direction > 15) {
+		if (transform.localPosition.x * direction > 15) {
 			transform.localPosition = new Vector3 (-15 * direction, transform.localPosition.y, transform.localPosition.z);
 		}
 
-		Vector3 CamPos = transform.position;
-
 		// Clouds falling below the view recycle to the top with a random scale between 2.5 and
 		// 4.5.
-		if (CamPos.y < -5)
+		if (transform.position.y < -5)
 		{
 			transform.position = new Vector3 (transform.position.x, 5, transform.position.z);
 			random = Random.Range (-1f, 1f);

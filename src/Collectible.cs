@@ -79,8 +79,7 @@ public class Collectible : MonoBehaviour
 			GetComponent<AudioSource> ().Play ();
 
 			//diseable sprite
-			GameObject anim = gameObject.transform.Find ("sprites & animation").gameObject;
-			Destroy (anim);
+			Destroy (gameObject.transform.Find ("sprites & animation").gameObject);
 
 			// Removing the collider stops a second trigger while particles play.
 			Destroy (gameObject.GetComponent<Collider2D> ());

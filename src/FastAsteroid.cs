@@ -17,7 +17,6 @@ public class FastAsteroid : MonoBehaviour {
 	private Vector3 instPosition;
 	private GameObject instantiated;
 	private int i;
-	private FastAsteroid fa;
 	
 	// Allocating data
 	void Start() {
@@ -36,9 +35,8 @@ public class FastAsteroid : MonoBehaviour {
 			instPosition = instantiated.transform.position;
 			instantiated.transform.position = new Vector3(instPosition.x + Random.Range(-0.5f,0.5f), instPosition.y, instPosition.z);
 			instantiated.transform.parent = gameObject.transform.parent;
-			fa = instantiated.GetComponent<FastAsteroid>();
 			// Disabled before its Start can run, otherwise every copy would spawn its own pair.
-			fa.enabled = false;
+			instantiated.GetComponent<FastAsteroid>().enabled = false;
 			instantiated.GetComponent<Rigidbody2D>().velocity = velocity;
 			instantiated.transform.localScale = scale;
 			instantiated.GetComponent<Rigidbody2D>().angularVelocity = angular;

@@ -59,8 +59,7 @@ public class PlayerScript : MonoBehaviour {
 		transform.position = new Vector3(transform.position.x,transform.position.y,1.1f);
 		lastPlayerPosition = transform.position;
 		originalGravityScale = GetComponent<Rigidbody2D>().gravityScale;
-		GameObject TrailEffect = GameObject.Find ("TrailEffect");
-		trail = TrailEffect.GetComponent<ParticleSystem>(); 
+		trail = GameObject.Find ("TrailEffect").GetComponent<ParticleSystem>(); 
 		scoreManager = GameObject.Find("Level").GetComponent<ScoreManager>();
 		asteroidSpawn = GameObject.Find("Level").GetComponent<AsteroidSpawn>();
 		ui = GameObject.Find("UI").GetComponent<UIManager>();

@@ -13,9 +13,8 @@ public class ScrollingBackground : MonoBehaviour {
 	}
 	
 	void Update() {
-		Vector3 position = transform.position;
 		// Jumps up by respawnDistance once below limit, looping the background.
-		if(position.y < limit) {
+		if(transform.position.y < limit) {
 			transform.position = new Vector3 (transform.position.x,transform.position.y + respawnDistance, transform.position.z);
 		}
 		// While collected is 0 it stays at its starting height.
