@@ -289,22 +289,22 @@ public class BackgroundGraphics : MonoBehaviour
 
 		hue /= 60f;
 		int hueFloor = (int) Mathf.Floor (hue);
-		float hueCeil = hue - hueFloor;
-		float hueFloorC = 1f - hueCeil;
+		float hueFraction = hue - hueFloor;
+		float hueComplement = 1f - hueFraction;
 
 		switch (hueFloor) {
 		case 0:
-			return new Color (1f, hueCeil, 0f, alpha);
+			return new Color (1f, hueFraction, 0f, alpha);
 		case 1:
-			return new Color (hueFloorC, 1, 0, alpha);
+			return new Color (hueComplement, 1, 0, alpha);
 		case 2:
-			return new Color (0, 1, hueCeil, alpha);
+			return new Color (0, 1, hueFraction, alpha);
 		case 3:
-			return new Color (0, hueFloorC, 1, alpha);
+			return new Color (0, hueComplement, 1, alpha);
 		case 4:
-			return new Color (hueCeil, 0, 1, alpha);
+			return new Color (hueFraction, 0, 1, alpha);
 		default:
-			return new Color (1, 0, hueFloorC, alpha);
+			return new Color (1, 0, hueComplement, alpha);
 		}
 	}
 

@@ -23,7 +23,7 @@ public class PlayerScript : MonoBehaviour {
 	private float magnitude;
 	private Vector3 worldPoint;
 	private Vector2 lastPlayerPosition;
-	private Vector2 raycast;
+	private Vector2 playerPosition;
 	public int combo;
 	public int bestCombo;
 	public float comboResetTime = 0.5f;
@@ -74,10 +74,10 @@ public class PlayerScript : MonoBehaviour {
 		// Dashing towards the tapped point if it's free and far enough.
 		if (Input.GetMouseButtonDown (0) && enableControls) { 
 			worldPoint = Camera.main.ScreenToWorldPoint (Input.mousePosition);
-			raycast = new Vector2(transform.position.x,transform.position.y);
+			playerPosition = new Vector2(transform.position.x,transform.position.y);
 			// A dash needs a tap that is off the player's collider, farther than minDistance, with
 			// no asteroid on the straight line to it.
-			if(GetComponent<Rigidbody2D>().GetComponent<Collider2D>() != Physics2D.OverlapPoint(worldPoint) && Vector2.Distance (transform.position, worldPoint) > minDistance && !Physics2D.Linecast(worldPoint,raycast,mask)) {
+			if(GetComponent<Rigidbody2D>().GetComponent<Collider2D>() != Physics2D.OverlapPoint(worldPoint) && Vector2.Distance (transform.position, worldPoint) > minDistance && !Physics2D.Linecast(worldPoint,playerPosition,mask)) {
 				anim.SetInteger ("playerAnimState", 1);
 				isDashing = true;
 				// Velocity cleared so the force below alone sets the dash speed.

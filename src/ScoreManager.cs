@@ -282,15 +282,15 @@ public class ScoreManager : MonoBehaviour {
 	
 	public string timeFormat(float timeF){ 
 		
-		int timeDesc;
+		int secondsDesc;
 		int minutesDesc = 0;
 		int hoursDesc = 0;
 		
 		// 3725 seconds gives "1:2:5"; fractions are dropped and fields are not zero-padded.
 		hoursDesc = ((int)(timeF)/3600);
 		minutesDesc = ((int)(timeF)-(hoursDesc*3600))/60;
-		timeDesc = ((int)(timeF)-(hoursDesc*3600)-(minutesDesc*60));
+		secondsDesc = ((int)(timeF)-(hoursDesc*3600)-(minutesDesc*60));
 		
-		return hoursDesc+":"+minutesDesc+":"+timeDesc;
+		return hoursDesc+":"+minutesDesc+":"+secondsDesc;
 	}
 }
