@@ -73,7 +73,7 @@ public class AsteroidSpawn : MonoBehaviour
 			direction = to - from;                                                       // get the direction from origin to target
 			// Capped at length 1, so speed is at most spawnVelocity whatever the horizontal gap.
 			direction = Vector3.ClampMagnitude (direction, 1);
-			instantiatedObj = Instantiate (toSpawn, from, Quaternion.Euler (0, 0, 0));
+			instantiatedObj = Instantiate (toSpawn, from, Quaternion.identity);
 			instantiatedObj.transform.Find ("arrow").position = to;
 			// Points the arrow back at the origin so it shows the incoming path.
 			instantiatedObj.transform.Find ("arrow").LookAt (from);

@@ -59,7 +59,7 @@ public class Collectible : MonoBehaviour
 		comboText = "+" + combo;
 
 		// Popup sits slightly left of, above and in front of the pickup.
-		textInstance = Instantiate (scoreText, new Vector3 (gameObject.transform.position.x - 0.2f, gameObject.transform.position.y + scoreDistance, gameObject.transform.position.z - 0.5f), Quaternion.Euler (0, 0, 0));
+		textInstance = Instantiate (scoreText, new Vector3 (gameObject.transform.position.x - 0.2f, gameObject.transform.position.y + scoreDistance, gameObject.transform.position.z - 0.5f), Quaternion.identity);
 		textInstance.GetComponent<TextMesh> ().text = comboText;
 		textInstance.GetComponent<TextMesh> ().color = color;
 	}

@@ -26,7 +26,7 @@ public class CollectibleSpawn : MonoBehaviour {
 			// Resets the count so normal spawning refills maxOnScreen once the score reaches zero.
 			nowOnScreen = 0;
 			if(!startSpawned){
-				Instantiate(startCollectible, startPosition, Quaternion.Euler (0,0,0));
+				Instantiate(startCollectible, startPosition, Quaternion.identity);
 				startSpawned = true;
 			}
 		}else{
@@ -39,7 +39,7 @@ public class CollectibleSpawn : MonoBehaviour {
 					tempY = Mathf.Clamp(Random.value, noSpawnZone, 1-noSpawnZone);	
 					position = Camera.main.ViewportToWorldPoint(new Vector2(tempX, tempY));	
 				}while(null != Physics2D.OverlapCircle(position, spawnDistance));
-				Instantiate(collectible, position, Quaternion.Euler (0,0,0));
+				Instantiate(collectible, position, Quaternion.identity);
 				nowOnScreen++;
 			}
 		}

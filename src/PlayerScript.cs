@@ -81,7 +81,7 @@ public class PlayerScript : MonoBehaviour {
 				anim.SetInteger ("playerAnimState", 1);
 				isDashing = true;
 				// Velocity cleared so the force below alone sets the dash speed.
-				GetComponent<Rigidbody2D>().velocity = new Vector2 (0.0f, 0.0f);
+				GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 				// traveledDistance is measured from this point.
 				lastPlayerPosition = transform.position;
 
